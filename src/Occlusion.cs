@@ -41,7 +41,7 @@ public class Occlusion : MonoBehaviour {
     public void ShowOcclusionPlot()
     {
         gameObject.SetActive(true);
-        StopCoroutine("HideOcclusionPlot");
+        StopCoroutine("HideOcclusion");
         StartCoroutine("UpdateOcclusionPlot");
     }
 

@@ -34,6 +34,8 @@ public class UmengSDKManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        if (_dontDestroy)
+            DontDestroyOnLoad(gameObject);
         Initial();
     }
 

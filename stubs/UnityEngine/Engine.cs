@@ -38,8 +38,14 @@ namespace UnityEngine
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static int frame;
+        static bool inFrame;
         static bool loading;
         internal static string nextScene;
+
+        public static IReadOnlyList<GameObject> Objects
+        {
+            get { return objects; }
+        }
 
         // A fresh world: no objects, scenes, time, input or saved prefs.
         public static void Reset()
@@ -107,10 +113,13 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            inFrame = true;
             List<MonoBehaviour> scripts = objects.ToList().Where(g => g.activeInHierarchy)
                 .SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-            foreach (MonoBehaviour m in scripts.Where(m => m.woken && !m.started && m.enabled).ToList())
+            foreach (MonoBehaviour m in scripts.Where(m => m.woken && !m.started).ToList())
             {
+                if (!m.isActiveAndEnabled)
+                    continue;
                 m.started = true;
                 Call(m, "Start");
             }
@@ -129,6 +138,7 @@ namespace UnityEngine
                     Call(p.Owner, p.Name);
             }
             Input.EndFrame();
+            inFrame = false;
             frame++;
             now = frame * (double)Time.deltaTime;
             if (nextScene != null)
@@ -217,7 +227,8 @@ namespace UnityEngine
                 r.Dead = true;
                 return;
             }
-            r.Frame = frame;
+            // What the host starts between frames goes on in the next one.
+            r.Frame = inFrame ? frame : frame - 1;
             r.Until = r.Body.Current is WaitForSeconds w ? now + w.seconds : 0;
             r.Ready = (r.Body.Current as WaitUntil)?.predicate;
         }

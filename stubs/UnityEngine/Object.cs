@@ -97,6 +97,11 @@ namespace UnityEngine
             return (T)GetComponent(typeof(T));
         }
 
+        public T[] GetComponents<T>() where T : Component
+        {
+            return components.OfType<T>().ToArray();
+        }
+
         public Component GetComponent(Type type)
         {
             return components.FirstOrDefault(c => type.IsInstanceOfType(c));
