@@ -22,7 +22,14 @@ public static class Program
         for (string line; (line = Console.ReadLine()) != null;)
         {
             Console.WriteLine("> " + line);
-            Run(line);
+            try
+            {
+                Run(line);
+            }
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
+            {
+                Console.WriteLine(e.Message);
+            }
         }
     }
 

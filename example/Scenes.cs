@@ -12,6 +12,7 @@ public static class Scenes
         Engine.RegisterScene("Loading", Loading);
         Engine.RegisterScene("StartUpCode", StartUpCode);
         Engine.RegisterScene("pharmacy", Pharmacy);
+        Engine.RegisterScene("depot", Depot);
     }
 
     static GameObject Go(string name, GameObject parent = null, bool active = true, string tag = "Untagged")
@@ -246,5 +247,89 @@ public static class Scenes
         doorAni.Collider2 = Go("Collider2", door.gameObject, false);
         for (int i = 1; i <= 5; i++)
             Trigger("Trigger" + i, null, "Trigger" + i);
+    }
+
+    // A scripted character: the animation events that the host sends reach its script.
+    static T Npc<T>(string name, bool active, GameObject parent = null) where T : Component
+    {
+        GameObject g = Go(name, parent, active);
+        g.AddComponent<Animator>();
+        g.AddComponent<SpriteRenderer>();
+        return g.AddComponent<T>();
+    }
+
+    // A stairs item: the character enters its child "Stairs".
+    static Items Stairs(string name, ItemType type, float x)
+    {
+        Items stairs = Item(name, type, CharactorAniType.RightMove, x, "Stairs");
+        stairs.transform.Find("Stairs").gameObject.tag = "Stairs";
+        return stairs;
+    }
+
+    static void Depot()
+    {
+        (PlotManager plots, ScenceManager scene) = Chapter();
+        plots.Depot_SirOnAisle = Plot((CharactorType.Sir, "This aisle never seems to end."), (CharactorType.Sir, "Somebody is laughing."));
+        plots.Depot_SirLeaveAisle = Plot((CharactorType.Sir, "I am out of that aisle at last."));
+        plots.Depot_SirWithGrilTalk = Plot((CharactorType.Sir, "Are you alone here?"), (CharactorType.Animator, "GrilFacingSir"),
+            (CharactorType.Gril, "The uncle... he stayed behind."), (CharactorType.Sir, "Come, we climb the mountain."));
+        plots.Depot_SirWithGrilTalkOnMo = Plot((CharactorType.Gril, "It is so hot up here."), (CharactorType.Animator, "MonstAppear"),
+            (CharactorType.Sir, "It found us. Run!"), (CharactorType.Animator, "RunAway"), (CharactorType.Gril, "Never shown."));
+        plots.Depot_SirWithGrilTalkOnSe = Plot((CharactorType.Sir, "We lost it."), (CharactorType.Animator, "SirGetIron"),
+            (CharactorType.Sir, "This iron bar will do."), (CharactorType.Animator, "添加床铺"), (CharactorType.Gril, "I need to rest."),
+            (CharactorType.Animator, "SirMoveToGril"), (CharactorType.Sir, "How are you?"), (CharactorType.Animator, "GirlFallDown"),
+            (CharactorType.Sir, "She fainted."));
+        plots.Depot_SirOnPatio = Plot((CharactorType.Sir, "A fire in the patio."), (CharactorType.Sir, "Is this the way out?"));
+
+        Player("Sir", CharactorType.Sir, true);
+        scene.SirNpc = Npc<SirNpc>("SirNpc", false).gameObject;
+        scene.SirNpcP = Npc<SirNpc>("SirNpcP", false).gameObject;
+        scene.SirNpcM = Npc<SirNpc>("SirNpcM", false).gameObject;
+        scene.GrilNpcS = Npc<GrilNpc>("GrilNpcS", true).gameObject;
+        scene.GrilNpcS.AddComponent<Collider2D>().enabled = false;
+        GrilNpc rest = scene.GrilNpcS.GetComponent<GrilNpc>();
+        (rest.Rest, rest.FallDown, rest.DownIdle) = (Art("GirlRest"), Art("GirlFallDown"), Art("GirlDownIdle"));
+        scene.GrilNpcM = Npc<GrilNpc>("GrilNpcM", false).gameObject;
+        scene.MonsterM = Npc<MonsterNpc>("MonsterM", false).gameObject;
+        scene.AisleStart = At("AisleStart", 5, 0);
+        scene.BridgeStart = At("BridgeStart", 40, 0);
+        scene.MountainStart = At("MountainStart", 60, 10);
+        scene.GrilRestStart = At("GrilRestStart", 80, 20);
+        scene.RoofStart = At("RoofStart", 70, 15);
+        scene.SecondFloorStart = At("SecondFloorStart", 78, 20);
+        scene.GrilRest = At("GrilRest", 82, 20);
+        scene.GroStart = At("GroStart", 100, 0);
+        scene.PatioStart = At("PatioStart", 120, 0);
+        scene.Blood = Npc<blood>("Blood", false).gameObject;
+        scene.Iron = Go("Iron");
+        scene.Pliers = Go("Pliers");
+
+        Aisle aisle = Add<Aisle>("Aisle", Go("passageway"));
+        aisle.aisleItem = Enumerable.Range(0, 4).Select(i =>
+        {
+            AisleItem item = Trigger("AisleItem" + i, aisle.gameObject, "Aisle").gameObject.AddComponent<AisleItem>();
+            (item.AisleNum, item.AisleIsEnable) = (i, i == 3);
+            return item;
+        }).ToArray();
+        aisle.Blood = Go("Blood", aisle.gameObject);
+        aisle.Blood1 = Go("Blood1", aisle.gameObject);
+        aisle.Painting = Item("Painting", ItemType.Painting, CharactorAniType.UpMove, 20, null, aisle.gameObject).gameObject;
+        aisle.SirNpc = Npc<SirNpcRotate>("AisleSirNpc", false, aisle.gameObject).gameObject;
+        aisle.SirNpc.GetComponent<SirNpcRotate>().RotateImage = new[] { Art("SirBack"), Art("SirSide"), Art("SirFront") };
+        aisle.Node2Position = At("Node2Position", 30, 0, aisle.gameObject);
+        aisle.Node0Position = At("Node0Position", 10, 0, aisle.gameObject);
+
+        Trigger("GrilNpcScope", Npc<GrilNpc>("GrilNpc", true).gameObject, "InteractionScope");
+        Item("GroceryLibrary", ItemType.GroceryLibrary, CharactorAniType.UpMove, 104);
+        Item("WorkTable", ItemType.WorkTable, CharactorAniType.RightMove, 106);
+        Item("Gro2Cabinet", ItemType.Gro2Cabinet, CharactorAniType.LeftMove, 108);
+        Items groDoor = Stairs("GroDoor", ItemType.GroDoor, 110);
+        scene.GroDoor = groDoor.gameObject;
+        groDoor.transform.Find("Stairs").gameObject.SetActive(false);
+        Trigger("Interaction", scene.GroDoor, "InteractionScope");
+        scene.GroDoor.AddComponent<Animator>();
+        scene.GroDoor.AddComponent<DoorAni>();
+        foreach (ItemType type in new[] { ItemType.stairs1, ItemType.stairs2, ItemType.stairs3, ItemType.stairs4, ItemType.MountainPoint, ItemType.RoofPoint, ItemType.GroDoor2 })
+            Stairs(type.ToString(), type, 0);
     }
 }
