@@ -118,7 +118,7 @@ namespace UnityEngine
                 .SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour m in scripts.Where(m => m.woken && !m.started).ToList())
             {
-                if (!m.isActiveAndEnabled)
+                if (!m.isActiveAndEnabled || m.destroyed)
                     continue;
                 m.started = true;
                 Call(m, "Start");
