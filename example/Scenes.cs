@@ -151,7 +151,6 @@ public static class Scenes
         menu.ChapterContent.AddComponent<RectTransform>();
         foreach (string chapter in new[] { "pharmacy", "depot" })
             Go("Click", Add<ChapterItem>(chapter, menu.ChapterContent).gameObject, false);
-        menu.Chapter = menu.ChapterContent.transform.GetChild(0).gameObject;
     }
 
     static Plot Plot(params (CharactorType, string)[] lines)
@@ -299,7 +298,6 @@ public static class Scenes
         scene.SecondFloorStart = At("SecondFloorStart", 78, 20);
         scene.GrilRest = At("GrilRest", 82, 20);
         scene.GroStart = At("GroStart", 100, 0);
-        scene.PatioStart = At("PatioStart", 120, 0);
         scene.Blood = Npc<blood>("Blood", false).gameObject;
         scene.Iron = Go("Iron");
         scene.Pliers = Go("Pliers");
@@ -317,7 +315,6 @@ public static class Scenes
         aisle.SirNpc = Npc<SirNpcRotate>("AisleSirNpc", false, aisle.gameObject).gameObject;
         aisle.SirNpc.GetComponent<SirNpcRotate>().RotateImage = new[] { Art("SirBack"), Art("SirSide"), Art("SirFront") };
         aisle.Node2Position = At("Node2Position", 30, 0, aisle.gameObject);
-        aisle.Node0Position = At("Node0Position", 10, 0, aisle.gameObject);
 
         Trigger("GrilNpcScope", Npc<GrilNpc>("GrilNpc", true).gameObject, "InteractionScope");
         Item("GroceryLibrary", ItemType.GroceryLibrary, CharactorAniType.UpMove, 104);
