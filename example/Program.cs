@@ -11,7 +11,7 @@ using UnityEngine.UI;
 // and takes the player's input as typed commands, one a line, until the input ends.
 public static class Program
 {
-    public static readonly string PrefsFile = Path.Combine(
+    static readonly string PrefsFile = Path.Combine(
         Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "adventure-game", "PlayerPrefs.txt");
 
     public static void Main()
@@ -91,7 +91,8 @@ public static class Program
     {
         ParameterInfo parameter = target.GetComponents<MonoBehaviour>()
             .SelectMany(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-            .Where(m => m.Name == method).Select(m => m.GetParameters().FirstOrDefault()).FirstOrDefault();
+            .Where(m => m.Name == method && m.GetParameters().Length <= 1)
+            .Select(m => m.GetParameters().FirstOrDefault()).FirstOrDefault();
         Type type = parameter?.ParameterType;
         object value = word == null || type == null ? null
             : type.IsEnum ? Enum.Parse(type, word)

@@ -114,7 +114,7 @@ namespace UnityEngine
         public static void Frame()
         {
             inFrame = true;
-            List<MonoBehaviour> scripts = objects.ToList().Where(g => g.activeInHierarchy)
+            List<MonoBehaviour> scripts = objects.Where(g => g.activeInHierarchy)
                 .SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour m in scripts.Where(m => m.woken && !m.started).ToList())
             {

@@ -128,8 +128,8 @@ namespace UnityEngine
             if (name.Contains('/'))
             {
                 string[] parts = name.Trim('/').Split('/');
-                GameObject found = Find(parts[0]);
-                if (found == null || found.transform.parent != null)
+                GameObject found = Engine.objects.FirstOrDefault(g => g.name == parts[0] && g.transform.parent == null && g.activeSelf);
+                if (found == null)
                     return null;
                 foreach (string part in parts.Skip(1))
                 {

@@ -345,19 +345,23 @@ public class PharmacyTests
         Assert.False(UI.Dialog.activeSelf);
     }
 
-    [Fact]
-    public void AnsweringTheMonsterSceneYesGoesOnAndNoRunsAwayToGameOver()
+    // Plays the monster scene up to its timed choice.
+    static void ToTheMonsterChoice()
     {
         Opened();
         Run("hold G 0.02", "wait 2.1");
         Next(2);
+    }
+
+    [Fact]
+    public void AnsweringTheMonsterSceneYesGoesOnAndNoRunsAwayToGameOver()
+    {
+        ToTheMonsterChoice();
         Run("wait 1", "send UIManager SelectYes", "wait 0.1");
         Assert.False(UI.SelectPanel.activeSelf);
         Assert.StartsWith("To", UI.DialogInfoText.text);
 
-        Opened();
-        Run("hold G 0.02", "wait 2.1");
-        Next(2);
+        ToTheMonsterChoice();
         Run("send UIManager SelectNo", "wait 2.1");
         Assert.True(Find("ScenceManager").GetComponent<ScenceManager>().UncleNpc.GetComponent<Animator>().GetBool("RunAway"));
         Next();
