@@ -13,8 +13,9 @@ public class SettingPanel : MonoBehaviour {
 
     private void OnEnable()
     {
-        // Only the music bar is synced on open; the sound bar keeps whatever it showed last.
+        // Both bars are synced on open from the current volumes.
         MusicImage.fillAmount = GameManager.manager.Music.volume;
+        SoundImage.fillAmount = GameManager.manager.Sound.volume;
     }
 
     // Update is called once per frame

@@ -518,6 +518,10 @@ public class UIManager : MonoBehaviour
             g.SetActive(false);
         }
         ArticlePanel.GetComponent<ArticlePanel>().RemoveAritcleItem(ArticleType.Adrenaline);
+        // Ends the description's wait and typing, so only the plot closes the dialog.
+        StopCoroutine("showDescription");
+        isLoadText = false;
+        OverForIsRun = false;
         PlotManager.manager.ShowPlot("UncleWithGrilToAdrenaline");
         this.isDefine = false;
         GameData.data.ExploreButtonIsOpen = true;
@@ -529,6 +533,10 @@ public class UIManager : MonoBehaviour
             g.SetActive(false);
         }
         ArticlePanel.GetComponent<ArticlePanel>().RemoveAritcleItem(ArticleType.PropranololHydrochlorideTablets);
+        // Ends the description's wait and typing, so only the plot closes the dialog.
+        StopCoroutine("showDescription");
+        isLoadText = false;
+        OverForIsRun = false;
         PlotManager.manager.ShowPlot("UncleWithGrilToPHT");
         this.isDefine = false;
         GameData.data.ExploreButtonIsOpen = true;

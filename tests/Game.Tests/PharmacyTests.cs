@@ -374,7 +374,9 @@ public class PharmacyTests
         Opened();
         GameManager.manager.GetAritcle(ArticleType.Adrenaline);
         GiveUncle("Option_AdrenButton");
-        Next(2);
+        Next();
+        Assert.True(UI.Dialog.activeSelf);
+        Next();
         Run("wait 2.5");
 
         Assert.Equal(0, Find("UncleItem").GetComponent<SpriteRenderer>().color.a, 1);
@@ -388,8 +390,13 @@ public class PharmacyTests
     {
         Opened();
         GameManager.manager.GetAritcle(ArticleType.PropranololHydrochlorideTablets);
-        GiveUncle("Option_PHTButton");
-        Next(2);
+        // Chosen while the description is still typing.
+        Run("enter UncleItemScope", "send UIManager InteractiveButtonOnClick", "send UIManager Option_PHTButton", "wait 0.2");
+        Assert.StartsWith("Here", UI.DialogInfoText.text);
+        Next();
+        Run("wait 2.5");
+        Assert.Equal("Thank you... I can breathe again.", UI.DialogInfoText.text);
+        Next();
         Assert.Equal(4, PlayerData.data.operateChara[0].Life);
         Run("wait 6");
         Assert.NotNull(Find("UncleNpc"));
@@ -427,6 +434,9 @@ public class PharmacyTests
         Start("Loading", prefs);
         Assert.Equal(0.8f, GameManager.manager.Music.volume, 3);
         Assert.Equal(0.8f, SoundBase.sound.laughterAudio.volume, 3);
+        Run("send UIManager ShowUIPanel", "send UIManager ShowSettingPanel", "send LessSound OnPointerDown", "wait 0.02", "send LessSound OnPointerUp");
+        Assert.Equal(0.78f, UI.SettingPanel.GetComponent<SettingPanel>().SoundImage.fillAmount, 3);
+        Assert.Equal(0.78f, GameManager.manager.Sound.volume, 3);
     }
 
     [Fact]
