@@ -26,7 +26,7 @@ public static class Program
             {
                 Run(line);
             }
-            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is InvalidCastException || e is OverflowException)
             {
                 Console.WriteLine(e.Message);
             }
@@ -62,7 +62,7 @@ public static class Program
                 break;
             case "show":
                 if (words.Length > 1)
-                    ShowValues(Find(words[1]));
+                    ShowValues(Find(string.Join(' ', words.Skip(1))));
                 else
                     foreach (Transform root in Roots())
                         ShowTree(root, 0);
@@ -129,7 +129,7 @@ public static class Program
             Console.WriteLine("  " + c.GetType().Name);
             foreach (MemberInfo member in c.GetType().GetMembers(BindingFlags.Instance | BindingFlags.Public)
                 .Where(m => m is FieldInfo || m is PropertyInfo p && p.GetIndexParameters().Length == 0)
-                .Where(m => m.DeclaringType != typeof(Component) && m.DeclaringType != typeof(Behaviour) && m.DeclaringType != typeof(UnityEngine.Object)))
+                .Where(m => m.DeclaringType != typeof(Component) && (m.DeclaringType != typeof(Behaviour) || m.Name == "enabled") && m.DeclaringType != typeof(UnityEngine.Object)))
             {
                 object value = member is FieldInfo f ? f.GetValue(c) : ((PropertyInfo)member).GetValue(c);
                 if (value is IEnumerable list && !(value is string))

@@ -132,7 +132,7 @@ public static class Scenes
         pickup.Label = Add<Text>("Label", ui.getAritcle);
         pickup.Info = Add<Text>("Info", ui.getAritcle);
         ui.GameOverPanel = Go("GameOverPanel", canvas, false);
-        ui.gm_Occlusion = Go("gm_Occlusion", canvas, false);
+        ui.gm_Occlusion = Go("gm_Occlusion", game, false);
         ui.gm_Occlusion.AddComponent<Image>().color = new Color(0, 0, 0, 0);
         ui.gm_Occlusion.AddComponent<Occlusion>();
         foreach (string part in new[] { "EndTitle", "EndText", "RestartButton", "MenuButton", "EndPicture", "NextChapter" })

@@ -20,6 +20,12 @@ namespace UnityEngine
         {
             return bools.TryGetValue(name, out bool value) && value;
         }
+
+        // The parameters set so far, for the host to show.
+        public IReadOnlyDictionary<string, bool> parameters
+        {
+            get { return bools; }
+        }
     }
 
     public class Rigidbody2D : Component

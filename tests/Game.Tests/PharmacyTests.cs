@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -136,6 +137,21 @@ public class PharmacyTests
         Assert.Same(Girl.gameObject, GameManager.manager.charactor);
         Run("hold G 0.1");
         Assert.False(Girl.IsOperate);
+    }
+
+    [Fact]
+    public void ShowReadsTheCameraByItsWholeNameAndTheEnabledFlagsAndAnimatorParameters()
+    {
+        Opened();
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        Run("hold D 0.1", "show Main Camera", "show Gril");
+        Console.SetOut(console);
+
+        Assert.Contains("fieldOfView = 47", output.ToString());
+        Assert.Contains("[RightMove, False]", output.ToString());
+        Assert.Contains("    enabled = True", output.ToString());
     }
 
     [Fact]
@@ -343,6 +359,8 @@ public class PharmacyTests
         Next();
         Assert.True(UI.gm_Occlusion.transform.GetChild(5).gameObject.activeSelf);
         Assert.False(UI.Dialog.activeSelf);
+        Run("send UIManager LoadScenceMenu", "wait 0.1");
+        Assert.False(UI.gm_Occlusion.activeInHierarchy);
     }
 
     // Plays the monster scene up to its timed choice.
