@@ -386,26 +386,26 @@ public class Charactor : MonoBehaviour
         if (other.tag == "InteractionScope")
         {
            
-            // Leaving an item clears the shared UI state; TriggerType still holds the most recent
-            // item entered, so overlapping scopes share one state.
+            // Leaving an item clears the shared UI state and the flags of the item left; polling
+            // stops only when it is the most recent item entered (TriggerType).
             if (other.transform.parent.GetComponent<Items>() != null)
             {
                 Items OtherItem = other.transform.parent.GetComponent<Items>();
                 UIManager.manager.iType = ItemType.None;
                 GameData.data.ExploreButtonIsOpen = false;
                 UIManager.manager.IsTalkWithNpc = false;
-                if (TriggerType == ItemType.uncle)
+                if (OtherItem.type == ItemType.uncle)
                 {
                     UIManager.manager.IsTalkWithNpc = false;
                     UIManager.manager.ExploreDescription = string.Empty;
                     UIManager.manager.ThisTriggerIsUncle = false;
                 }
-                else if (TriggerType == ItemType.GroDoor)
+                else if (OtherItem.type == ItemType.GroDoor)
                 {
                     UIManager.manager.ExploreDescription = string.Empty;
                     UIManager.manager.ThisTriggerIsGroDoor = false;
                 }
-                else if (TriggerType == ItemType.Painting)
+                else if (OtherItem.type == ItemType.Painting)
                 {
                     UIManager.manager.ExploreDescription = string.Empty;
                     UIManager.manager.ThisTriggerIsPainting = false;

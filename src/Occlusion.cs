@@ -75,6 +75,7 @@ public class Occlusion : MonoBehaviour {
     {
         StartCoroutine("HideOcclusion");
         StopCoroutine("UpdateOcclusion");
+        StopCoroutine("UpdateOcclusionPlot");
     }
 
     IEnumerator HideOcclusion()

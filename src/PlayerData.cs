@@ -6,8 +6,8 @@ public class PlayerData : MonoBehaviour
     public static PlayerData data;
 
     /// <summary>
-    /// Template values per character type; SetNowOperateCharaInfo copies references, so edits to
-    /// operateChara also change these entries.
+    /// Template values per character type; SetNowOperateCharaInfo copies them, so edits to
+    /// operateChara leave these entries unchanged.
     /// </summary>
     public PlayerInfo[] playDefaultInfo;
 
@@ -42,8 +42,8 @@ public class PlayerData : MonoBehaviour
     {
         // Exactly two operated characters; both indices must be inside playDefaultInfo.
         operateChara = new PlayerInfo[2];
-        operateChara[0] = playDefaultInfo[CharaNum1];
-        operateChara[1] = playDefaultInfo[CharaNum2];
+        operateChara[0] = playDefaultInfo[CharaNum1].Copy();
+        operateChara[1] = playDefaultInfo[CharaNum2].Copy();
     }
 
 
@@ -89,4 +89,9 @@ public class PlayerInfo
     public int MaxLife;
     public int Spirit;
     public int MaxSpirit;
+
+    public PlayerInfo Copy()
+    {
+        return (PlayerInfo)MemberwiseClone();
+    }
 }

@@ -423,7 +423,7 @@ public class UIManager : MonoBehaviour
                 forIsOver = true;
                 break;
             }
-            yield return new WaitForFixedUpdate();
+            yield return null;
         }
         yield return null;
     }

@@ -43,6 +43,10 @@ public class StandaloneJobTests
         Assert.Equal(CharactorType.Sir, data.operateChara[0].cType);
         Assert.Equal(3, data.operateChara[1].Life);
         Assert.Equal(5, data.operateChara[0].Spirit);
+
+        // A new game selects the party again from unchanged templates.
+        data.SetNowOperateCharaInfo(2, 1);
+        Assert.Equal((4, 8), (data.operateChara[1].Life, data.operateChara[0].Spirit));
     }
 
     [Fact]
