@@ -306,7 +306,7 @@ public class Charactor : MonoBehaviour
                 }
                 else if (other.transform.parent.GetComponent<GrilNpc>())
                 {
-                    PlotManager.manager.ShowPlot("SirWithGrilTalk");
+                    PlotManager.manager.ShowPlot(PlotManager.Talk);
                     other.gameObject.SetActive(false);
                     return;
 
@@ -369,7 +369,7 @@ public class Charactor : MonoBehaviour
 
         if (other.tag == "MonsterTrigger")
         {
-            PlotManager.manager.ShowPlot("UncleWithMonster");
+            PlotManager.manager.ShowPlot(PlotManager.Monster);
         }
 
         if (other.tag == "Stairs")
@@ -571,7 +571,7 @@ public class Charactor : MonoBehaviour
         else if (OtherItem.type == ItemType.RoofPoint)
         {
             transform.position = GameObject.Find("ScenceManager").GetComponent<ScenceManager>().SecondFloorStart.transform.position;
-            PlotManager.manager.ShowPlot("SirWithGrilTalkOnSe");
+            PlotManager.manager.ShowPlot(PlotManager.TalkSecond);
             transform.localScale = new Vector3(2, 2, 1);
         }
         else if (OtherItem.type == ItemType.GroDoor)

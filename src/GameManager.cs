@@ -29,7 +29,7 @@ public class GameManager : MonoBehaviour
         {
             // Keyboard test shortcuts: G plays a fixed plot and F re-picks the controlled
             // character.
-            PlotManager.manager.ShowPlot("UncleWithMonster");
+            PlotManager.manager.ShowPlot(PlotManager.Monster);
         }
         if (Input.GetKeyDown(KeyCode.F))
         {

@@ -50,7 +50,7 @@ public class SirNpc : MonoBehaviour
     public void GoBonfireMoveFinish()
     {
         ani.SetBool("Idle", true);
-        PlotManager.manager.ShowPlot("SirOnPatio");
+        PlotManager.manager.ShowPlot(PlotManager.Patio);
     }
 
 

@@ -112,7 +112,7 @@ public class UIManager : MonoBehaviour
         GameManager.manager.charactor.GetComponent<Charactor>().IdleInfo();
         if (ItemIsUncle)
         {
-            PlotManager.manager.ShowPlot("UncleWithGrilToy");
+            PlotManager.manager.ShowPlot(PlotManager.Toy);
         }
         else
         {
@@ -522,7 +522,7 @@ public class UIManager : MonoBehaviour
         StopCoroutine("showDescription");
         isLoadText = false;
         OverForIsRun = false;
-        PlotManager.manager.ShowPlot("UncleWithGrilToAdrenaline");
+        PlotManager.manager.ShowPlot(PlotManager.Adrenaline);
         this.isDefine = false;
         GameData.data.ExploreButtonIsOpen = true;
     }
@@ -537,7 +537,7 @@ public class UIManager : MonoBehaviour
         StopCoroutine("showDescription");
         isLoadText = false;
         OverForIsRun = false;
-        PlotManager.manager.ShowPlot("UncleWithGrilToPHT");
+        PlotManager.manager.ShowPlot(PlotManager.PHT);
         this.isDefine = false;
         GameData.data.ExploreButtonIsOpen = true;
     }
