@@ -71,7 +71,7 @@ public class GameData : MonoBehaviour
     {
         // Height over width, rounded to two places. For example, 1080x1920 gives 1.78 (iphone),
         // 1920x1080 gives 0.56 (Android1), and 1125x2436 gives 2.17 (iphoneX).
-        float aspect = (float)Screen.height / (float)Screen.width;
+        float aspect = (float)Screen.height / Screen.width;
         aspect = (float)Math.Round(aspect, 2);
         Debug.Log("aspect为:" + aspect + "\n屏幕高度为："+Screen.height+"   屏幕宽度为:"+Screen.width);
         // Exact matches on the rounded value; any ratio not listed, including anything between

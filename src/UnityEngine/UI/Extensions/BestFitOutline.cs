@@ -27,7 +27,7 @@ namespace UnityEngine.UI.Extensions
             {
                 // Scales the outline with the size best-fit actually chose. For example, size 19
                 // with max 21 gives 19/20 = 0.95.
-                scaleFactor = (float)text.cachedTextGenerator.fontSizeUsedForBestFit / (float)(text.resizeTextMaxSize - 1);
+                scaleFactor = (float)text.cachedTextGenerator.fontSizeUsedForBestFit / (text.resizeTextMaxSize - 1);
             }
             var start = 0;
             var end = verts.Count;
